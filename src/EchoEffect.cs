@@ -15,9 +15,7 @@ public class EchoEffect : MonoBehaviour
             // removes it after one second.
             GameObject instance = (GameObject)Instantiate(echo, transform.position, Quaternion.identity);
             FaceMouse(instance);
-            // Reset to zero rather than startTimeBtwSpawns, so while it stays at zero a copy
-            // spawns every frame.
-            timeBtwSpawns = 0;
+            timeBtwSpawns = startTimeBtwSpawns;
             Destroy(instance, 1f);
         }
         else

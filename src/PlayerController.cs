@@ -667,8 +667,8 @@ public void OnPhotonSerializeView(PhotonStream stream,PhotonMessageInfo info){
             stream.SendNext(transform.position);
             stream.SendNext(transform.rotation);
         }else{
-            Vector3 correctPosition    = (Vector3)stream.ReceiveNext();
-            Quaternion correctRotation = (Quaternion)stream.ReceiveNext();
+            transform.position = (Vector3)stream.ReceiveNext();
+            transform.rotation = (Quaternion)stream.ReceiveNext();
         }
     }
 

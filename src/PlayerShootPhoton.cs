@@ -61,8 +61,8 @@ public class PlayerShootPhoton : MonoBehaviour, IPunObservable
 		}
 		else
 		{
-			Vector3 networkPosition = (Vector3)stream.ReceiveNext();
-			Quaternion networkRotation = (Quaternion)stream.ReceiveNext();
+			transform.position = (Vector3)stream.ReceiveNext();
+			transform.rotation = (Quaternion)stream.ReceiveNext();
 
 		}
 	}

@@ -17,7 +17,8 @@ namespace UnityEngine
         public const float step = 0.02f;
         /// <summary>What builds each scene, by build index; the host registers them.</summary>
         public static readonly Dictionary<int, Action> scenes = new Dictionary<int, Action>();
-        internal static readonly List<GameObject> scene = new List<GameObject>();
+        /// <summary>The objects of the scene, prefabs left out.</summary>
+        public static readonly List<GameObject> scene = new List<GameObject>();
         internal static int loading, pendingScene = -1;
         static double time;
         static readonly List<(Object obj, double at)> destroys = new List<(Object, double)>();

@@ -78,6 +78,8 @@ namespace UnityEngine
             return default;
         }
 
+        public T[] GetComponents<T>() => components.OfType<T>().ToArray();
+
         public void SetActive(bool value) => activeSelf = value;
 
         public static GameObject Find(string name) => Engine.scene.Find(g => g.activeSelf && g.name == name);
