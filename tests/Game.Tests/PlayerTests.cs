@@ -225,7 +225,9 @@ public class PlayerTests
         Do("press T");
         Assert.Equal(other.transform.position, player.transform.position);
         player.transform.position = new Vector3(15.6f, 19.7f);
-        Do("wait 9", "press T");
+        Do("wait 9");
+        Random.InitState(seed);
+        Do("press T");
         Assert.Equal(15.6f, player.transform.position.x);
     }
 
