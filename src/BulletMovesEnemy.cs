@@ -10,6 +10,7 @@ public class BulletMovesEnemy : MonoBehaviour, IPunObservable
 {
 	PhotonView photonView;
 	public float Health;
+	bool scored;
 	private void Awake()
 	{
 		photonView = GetComponent<PhotonView>();
@@ -21,13 +22,16 @@ public class BulletMovesEnemy : MonoBehaviour, IPunObservable
 		
 		
 		// The check runs every frame on every client, including clients that received the health
-		// value through sync.
-		if (Health <= 0)
+		// value through sync. Each client scores once; only the owner can network-destroy it.
+		if (Health <= 0 && !scored)
 		{
-			PhotonNetwork.Destroy(gameObject);
-			// The score goes to the HealthBar on the first object named "PhotonPlayer(Clone)" that
-			// the scene search finds.
-			GameObject.Find("PhotonPlayer(Clone)").GetComponent<HealthBar>().score++;
+			scored = true;
+			if (photonView.IsMine)
+			{
+				PhotonNetwork.Destroy(gameObject);
+			}
+			// The score goes to this client's own player, the one the camera follows.
+			Camera.main.GetComponent<CameraMove>().playerTransform.GetComponent<HealthBar>().score++;
 		}
 		
 		

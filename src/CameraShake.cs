@@ -23,6 +23,10 @@ public class CameraShake : MonoBehaviour
             originRotation.z + Random.Range(-shake_intensity, shake_intensity) * .2f,
             originRotation.w + Random.Range(-shake_intensity, shake_intensity) * .2f);
             shake_intensity -= shake_decay;
+            if (shake_intensity <= 0)
+            {
+                transform.rotation = originRotation;
+            }
         }
     }
 
@@ -32,7 +36,11 @@ public class CameraShake : MonoBehaviour
     public void ShakeCamera()
     {
         originPosition = transform.position;
-        originRotation = transform.rotation;
+        // A shake that is still running keeps the rotation it will go back to.
+        if (shake_intensity <= 0)
+        {
+            originRotation = transform.rotation;
+        }
         shake_intensity = 0.03f;
         shake_decay = 0.01f;
 

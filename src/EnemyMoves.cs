@@ -94,9 +94,8 @@ public class EnemyMoves : MonoBehaviour, IPunObservable
         {
             GameObject spawnedteleporter1 = Instantiate(particle_blood, GetComponent<Transform>().position, Quaternion.identity);
             Destroy(spawnedteleporter1, 0.5f);
-            // Adds score to the first object named PhotonPlayer(Clone), not necessarily the one
-            // that made the kill.
-            GameObject.Find("PhotonPlayer(Clone)").GetComponent<HealthBar>().score += 1;
+            // Adds score to this client's own player, the one the camera follows.
+            Camera.main.GetComponent<CameraMove>().playerTransform.GetComponent<HealthBar>().score += 1;
             Camera.main.GetComponent<CameraShake>().ShakeCamera();
 
 
@@ -148,8 +147,7 @@ public class EnemyMoves : MonoBehaviour, IPunObservable
                 // destroy is delayed.
                 GetComponent<Transform>().position = new Vector3(-1000, 1000, 0);
 
-                // Calling the iterator without StartCoroutine does not run its body.
-                DelatDestroy(this.gameObject, 1);
+                StartCoroutine(DelatDestroy(this.gameObject, 1));
             }
 
         }

@@ -34,6 +34,7 @@ public class HealthBar : MonoBehaviour
     public float health_stat;
 
     float invincible_cooldown;
+    bool leaving;
 
     void Awake()
     {
@@ -56,7 +57,7 @@ public class HealthBar : MonoBehaviour
                 // 0.33 per hit.
                 if (health_stat < 5)
                 {
-                    health -= 0.5f - (GameObject.Find("LevelManager").GetComponent<LevelPlayer>().level / 50f) * (health_stat / 4) - health_stat / 30;
+                    health -= Mathf.Max(0.5f - (GameObject.Find("LevelManager").GetComponent<LevelPlayer>().level / 50f) * (health_stat / 4) - health_stat / 30, 0.04f);
                     if (health_stat <= 3)
                     {
                         // A health_stat of 3 or below doubles the invincibility window to 1 s, and
@@ -77,7 +78,7 @@ public class HealthBar : MonoBehaviour
             {
                 if (health_stat < 5)
                 {
-                    health -= 0.5f - (GameObject.Find("LevelManager").GetComponent<LevelPlayer>().level / 50f) * (health_stat / 4) - health_stat / 30;
+                    health -= Mathf.Max(0.5f - (GameObject.Find("LevelManager").GetComponent<LevelPlayer>().level / 50f) * (health_stat / 4) - health_stat / 30, 0.04f);
                     if (health_stat <= 3)
                     {
                         invincible_cooldown = 1f;
@@ -175,14 +176,14 @@ public class HealthBar : MonoBehaviour
             {
                 slider.value = health;
             }
-            // This runs every frame while health is 0 or below, so several DisandLoad coroutines
-            // can start.
-            if (health <= 0)
+            // Health stays at 0 or below while the room is left, so only the first such frame
+            // starts DisandLoad.
+            if (health <= 0 && !leaving)
             {
                 Debug.Log("Dead");
                 if (photonView.IsMine)
                 {
-
+                    leaving = true;
                     StartCoroutine(DisandLoad());
                 }
             }

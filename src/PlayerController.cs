@@ -341,25 +341,23 @@ public class PlayerController : MonoBehaviour, IPunObservable
 
                 mousePos -= transform.position;
                 //7 different bulelts with different velocities and offsets
-                GameObject projectile1=PhotonNetwork.Instantiate(System.IO.Path.Combine("PhotonPrefabs","bullet"), new Vector3(transform.position.x-Random.Range(0,1),transform.position.y-Random.Range(0,1),transform.position.z), Quaternion.identity, 0,params1);
-                GameObject projectile2=PhotonNetwork.Instantiate(System.IO.Path.Combine("PhotonPrefabs","bullet"), new Vector3(transform.position.x-Random.Range(0.2f,1),transform.position.y-Random.Range(0,1),transform.position.z), Quaternion.identity, 0,params1);
-                GameObject projectile3=PhotonNetwork.Instantiate(System.IO.Path.Combine("PhotonPrefabs","bullet"), new Vector3(transform.position.x-Random.Range(0.1f,1.01f),transform.position.y-Random.Range(0,1),transform.position.z), Quaternion.identity, 0,params1);
-                GameObject projectile4=PhotonNetwork.Instantiate(System.IO.Path.Combine("PhotonPrefabs","bullet"), new Vector3(transform.position.x-Random.Range(0.02f,1),transform.position.y-Random.Range(0,1),transform.position.z), Quaternion.identity, 0,params1);
-                GameObject projectile5=PhotonNetwork.Instantiate(System.IO.Path.Combine("PhotonPrefabs","bullet"), new Vector3(transform.position.x-Random.Range(0.03f,1),transform.position.y-Random.Range(0,1),transform.position.z), Quaternion.identity, 0,params1);
-                GameObject projectile6=PhotonNetwork.Instantiate(System.IO.Path.Combine("PhotonPrefabs","bullet"), new Vector3(transform.position.x+Random.Range(0.04f,1),transform.position.y+Random.Range(0,1),transform.position.z), Quaternion.identity, 0,params1);
-                GameObject projectile7=PhotonNetwork.Instantiate(System.IO.Path.Combine("PhotonPrefabs","bullet"), new Vector3(transform.position.x+Random.Range(0.05f,1),transform.position.y+Random.Range(0,1),transform.position.z), Quaternion.identity, 0,params1);
-                // The chained assignment also writes projectile1's velocity each time, so
-                // projectile1 ends up with projectile7's velocity. Only projectile1's first speed
-                // lacks the level bonus.
+                GameObject projectile1=PhotonNetwork.Instantiate(System.IO.Path.Combine("PhotonPrefabs","bullet"), new Vector3(transform.position.x-Random.Range(0,1f),transform.position.y-Random.Range(0,1f),transform.position.z), Quaternion.identity, 0,params1);
+                GameObject projectile2=PhotonNetwork.Instantiate(System.IO.Path.Combine("PhotonPrefabs","bullet"), new Vector3(transform.position.x-Random.Range(0.2f,1),transform.position.y-Random.Range(0,1f),transform.position.z), Quaternion.identity, 0,params1);
+                GameObject projectile3=PhotonNetwork.Instantiate(System.IO.Path.Combine("PhotonPrefabs","bullet"), new Vector3(transform.position.x-Random.Range(0.1f,1.01f),transform.position.y-Random.Range(0,1f),transform.position.z), Quaternion.identity, 0,params1);
+                GameObject projectile4=PhotonNetwork.Instantiate(System.IO.Path.Combine("PhotonPrefabs","bullet"), new Vector3(transform.position.x-Random.Range(0.02f,1),transform.position.y-Random.Range(0,1f),transform.position.z), Quaternion.identity, 0,params1);
+                GameObject projectile5=PhotonNetwork.Instantiate(System.IO.Path.Combine("PhotonPrefabs","bullet"), new Vector3(transform.position.x-Random.Range(0.03f,1),transform.position.y-Random.Range(0,1f),transform.position.z), Quaternion.identity, 0,params1);
+                GameObject projectile6=PhotonNetwork.Instantiate(System.IO.Path.Combine("PhotonPrefabs","bullet"), new Vector3(transform.position.x+Random.Range(0.04f,1),transform.position.y+Random.Range(0,1f),transform.position.z), Quaternion.identity, 0,params1);
+                GameObject projectile7=PhotonNetwork.Instantiate(System.IO.Path.Combine("PhotonPrefabs","bullet"), new Vector3(transform.position.x+Random.Range(0.05f,1),transform.position.y+Random.Range(0,1f),transform.position.z), Quaternion.identity, 0,params1);
+                // Only projectile1's speed lacks the level bonus.
                 projectile1.GetComponent<Rigidbody2D>().velocity = projectile1.GetComponent<Rigidbody2D>().velocity = transform.up*(15+Random.Range(-3.01f,3));
                 // Each pellet has a speed of 15 ± about 3 plus level/4 × stat/5. At level 8 with
                 // stat 5, that is about 17, varying between 14 and 20.
-                projectile2.GetComponent<Rigidbody2D>().velocity = projectile1.GetComponent<Rigidbody2D>().velocity = transform.up*(15+Random.Range(-3.02f,3)+GameObject.Find("LevelManager").GetComponent<LevelPlayer>().level/4f*(bullet_cooldown_stat/5));
-                projectile3.GetComponent<Rigidbody2D>().velocity = projectile1.GetComponent<Rigidbody2D>().velocity = transform.up*(15+Random.Range(-3.03f,3)+GameObject.Find("LevelManager").GetComponent<LevelPlayer>().level/4f*(bullet_cooldown_stat/5));
-                projectile4.GetComponent<Rigidbody2D>().velocity = projectile1.GetComponent<Rigidbody2D>().velocity = transform.up*(15+Random.Range(-3.04f,3)+GameObject.Find("LevelManager").GetComponent<LevelPlayer>().level/4f*(bullet_cooldown_stat/5));
-                projectile5.GetComponent<Rigidbody2D>().velocity = projectile1.GetComponent<Rigidbody2D>().velocity = transform.up*(15+Random.Range(-3.05f,3)+GameObject.Find("LevelManager").GetComponent<LevelPlayer>().level/4f*(bullet_cooldown_stat/5));
-                projectile6.GetComponent<Rigidbody2D>().velocity = projectile1.GetComponent<Rigidbody2D>().velocity = transform.up*(15+Random.Range(-3.06f,3)+GameObject.Find("LevelManager").GetComponent<LevelPlayer>().level/4f*(bullet_cooldown_stat/5));
-                projectile7.GetComponent<Rigidbody2D>().velocity = projectile1.GetComponent<Rigidbody2D>().velocity = transform.up*(15+Random.Range(-3.07f,3)+GameObject.Find("LevelManager").GetComponent<LevelPlayer>().level/4f*(bullet_cooldown_stat/5));
+                projectile2.GetComponent<Rigidbody2D>().velocity = transform.up*(15+Random.Range(-3.02f,3)+GameObject.Find("LevelManager").GetComponent<LevelPlayer>().level/4f*(bullet_cooldown_stat/5));
+                projectile3.GetComponent<Rigidbody2D>().velocity = transform.up*(15+Random.Range(-3.03f,3)+GameObject.Find("LevelManager").GetComponent<LevelPlayer>().level/4f*(bullet_cooldown_stat/5));
+                projectile4.GetComponent<Rigidbody2D>().velocity = transform.up*(15+Random.Range(-3.04f,3)+GameObject.Find("LevelManager").GetComponent<LevelPlayer>().level/4f*(bullet_cooldown_stat/5));
+                projectile5.GetComponent<Rigidbody2D>().velocity = transform.up*(15+Random.Range(-3.05f,3)+GameObject.Find("LevelManager").GetComponent<LevelPlayer>().level/4f*(bullet_cooldown_stat/5));
+                projectile6.GetComponent<Rigidbody2D>().velocity = transform.up*(15+Random.Range(-3.06f,3)+GameObject.Find("LevelManager").GetComponent<LevelPlayer>().level/4f*(bullet_cooldown_stat/5));
+                projectile7.GetComponent<Rigidbody2D>().velocity = transform.up*(15+Random.Range(-3.07f,3)+GameObject.Find("LevelManager").GetComponent<LevelPlayer>().level/4f*(bullet_cooldown_stat/5));
                 //additional math for one of the ablities
                 if(ability==302f && skin!=1)
                 {

@@ -38,15 +38,15 @@ public class PlayerShootPhoton : MonoBehaviour, IPunObservable
 		// The z is set to 0 before conversion, so the world point is computed at that screen
 		// depth.
 		mouse = Camera.main.ScreenToWorldPoint(mouse);
-		// The direction is not normalized, so bullet speed grows with cursor distance. For
-		// example, a cursor 2 units right gives a velocity of (20, 0).
+		// The direction is normalized in the plane below, so every bullet flies at bulletSpeed.
+		// For example, a cursor 2 units right gives a velocity of (10, 0).
 		mouse = mouse - transform.position;
 
 		// The prefab is loaded by the path "PhotonPrefabs/bullet", so it must sit in a Resources
 		// folder under that name.
 		GameObject bullet = PhotonNetwork.Instantiate(Path.Combine("PhotonPrefabs", "bullet"), this.transform.position, Quaternion.identity);
 		Rigidbody2D rigidbodyObj = bullet.GetComponent<Rigidbody2D>();
-		rigidbodyObj.velocity = new Vector2(mouse.x * bulletSpeed, mouse.y * bulletSpeed);
+		rigidbodyObj.velocity = new Vector2(mouse.x, mouse.y).normalized * bulletSpeed;
 	}
 
 

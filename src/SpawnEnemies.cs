@@ -47,8 +47,11 @@ public class SpawnEnemies : NetworkBehaviour
 			NetworkServer.Spawn(enemy);
 
 			// The chase target is the first object named "Player(Clone)" that the scene search
-			// finds.
-			enemy.GetComponent<AIDestinationSetter>().target = GameObject.Find("Player(Clone)").GetComponent<Transform>();
+			// finds; with no player yet the enemy has no target.
+			if (GameObject.Find("Player(Clone)") != null)
+			{
+				enemy.GetComponent<AIDestinationSetter>().target = GameObject.Find("Player(Clone)").GetComponent<Transform>();
+			}
 
 			Destroy(enemy, 20.0f); // Will get removed later, but to cleanup as I can't be asked with object pools
 

@@ -139,13 +139,13 @@ namespace Photon.Pun
         public static GameObject InstantiateSceneObject(string prefabName, Vector3 position, Quaternion rotation, byte group = 0, object[] data = null) =>
             Spawn(prefabName, position, rotation, data, true);
 
-        /// <summary>Only objects that PhotonNetwork instantiated can be network-destroyed.</summary>
+        /// <summary>Only objects that PhotonNetwork instantiated, and that this client owns, can be network-destroyed.</summary>
         public static void Destroy(GameObject targetGo)
         {
             PhotonView view = targetGo.GetComponent<PhotonView>();
-            if (view == null || !view.instantiated)
+            if (view == null || !view.instantiated || !view.IsMine)
             {
-                Debug.LogError("Failed to network-remove " + targetGo.name + ": PhotonNetwork did not instantiate it.");
+                Debug.LogError("Failed to network-remove " + targetGo.name + (view != null && view.instantiated ? ": another client owns it." : ": PhotonNetwork did not instantiate it."));
                 return;
             }
             Object.Destroy(targetGo);

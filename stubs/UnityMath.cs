@@ -8,6 +8,15 @@ namespace UnityEngine
     {
         public float x, y;
         public Vector2(float x, float y) { this.x = x; this.y = y; }
+        public Vector2 normalized
+        {
+            get
+            {
+                float length = (float)Math.Sqrt(x * x + y * y);
+                return length > 1e-5f ? new Vector2(x / length, y / length) : new Vector2(0f, 0f);
+            }
+        }
+        public static Vector2 operator *(Vector2 a, float d) => new Vector2(a.x * d, a.y * d);
         public static implicit operator Vector3(Vector2 v) => new Vector3(v.x, v.y, 0f);
         public static implicit operator Vector2(Vector3 v) => new Vector2(v.x, v.y);
         public override string ToString() => $"({x:F2}, {y:F2})";
@@ -68,6 +77,7 @@ namespace UnityEngine
         public static float Abs(float f) => Math.Abs(f);
         public static int RoundToInt(float f) => (int)Math.Round(f);
         public static float Atan2(float y, float x) => (float)Math.Atan2(y, x);
+        public static float Max(float a, float b) => Math.Max(a, b);
     }
 
     public static class Random

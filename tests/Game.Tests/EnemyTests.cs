@@ -219,9 +219,24 @@ public class EnemyTests
         Assert.True(shot == null);
         Assert.Equal(1f, Health.score);
         copy.GetComponent<PhotonView>().Deserialize(shot.GetComponent<PhotonView>().Serialize());
-        Engine.Step();
-        Assert.True(copy == null);
+        Do("wait 0.1");
+        // Another client owns the copy, so it stays until that owner removes it, and pays once.
+        Assert.True(copy != null);
         Assert.Equal(2f, Health.score);
+    }
+
+    [Fact]
+    public void KillsPayThisClientsOwnPlayerWhenAnotherPlayerComesFirst()
+    {
+        GameObject player = Quiet(1, 1);
+        Enemy("enemy1", 0f, 12f).GetComponent<EnemyMoves>().Health = 0f;
+        PhotonNetwork.Instantiate("PhotonPrefabs/enemy_bullet", new Vector3(-100f, -100f), Quaternion.identity).GetComponent<BulletMovesEnemy>().Health = 0f;
+        GameObject other = PhotonView.InstantiateRemote("PhotonPrefabs/PhotonPlayer", new Vector3(15f, 20f), Quaternion.identity, new object[] { 101 });
+        // The other player joined first, so its copy comes first in the scene.
+        Engine.scene.Remove(other);
+        Engine.scene.Insert(0, other);
+        Engine.Step();
+        Assert.Equal((2f, 0f), (player.GetComponent<HealthBar>().score, other.GetComponent<HealthBar>().score));
     }
 
     [Fact]
@@ -230,7 +245,6 @@ public class EnemyTests
         Menu();
         GameObject prefab = Resources.Add("Prefabs/unet_enemy");
         prefab.AddComponent<AIDestinationSetter>();
-        GameObject player = new GameObject("Player(Clone)");
         GameObject spawner = new GameObject("UnetSpawner");
         spawner.transform.position = new Vector3(5f, 3f);
         SpawnEnemies spawn = spawner.AddComponent<SpawnEnemies>();
@@ -240,15 +254,19 @@ public class EnemyTests
         Assert.Equal(0, Count("unet_enemy(Clone)"));
         NetworkServer.Spawn(spawner);
         Until(() => Count("unet_enemy(Clone)") == 1, 1.1f);
-        GameObject enemy = GameObject.Find("unet_enemy(Clone)");
+        // No player yet: the first enemy has no target, and still goes after 20 s.
+        GameObject alone = GameObject.Find("unet_enemy(Clone)");
+        Assert.Null(alone.GetComponent<AIDestinationSetter>().target);
+        GameObject player = new GameObject("Player(Clone)");
+        Do("wait 1");
+        Assert.Equal(2, Count("unet_enemy(Clone)"));
+        GameObject enemy = Engine.scene.FindLast(g => g.name == "unet_enemy(Clone)");
         Assert.InRange(enemy.transform.position.x, -3f, 13f);
         Assert.Equal(3f, enemy.transform.position.y);
         Assert.Same(player.transform, enemy.GetComponent<AIDestinationSetter>().target);
-        Do("wait 1");
-        Assert.Equal(2, Count("unet_enemy(Clone)"));
         Do("wait 18.9");
-        Assert.True(enemy != null);
+        Assert.True(alone != null);
         Do("wait 0.2");
-        Assert.True(enemy == null);
+        Assert.True(alone == null);
     }
 }

@@ -68,6 +68,8 @@ public class HealthAndLevelTests
 
     [Theory]
     [InlineData("boss1", 2, 10, 0.3333)]
+    [InlineData("boss1", 4, 20, 0.04)]
+    [InlineData("enemy6", 4, 19, 0.04)]
     [InlineData("enemy4", 7, 0, 0.2667)]
     [InlineData("boss2", 9, 20, 0.04)]
     [InlineData("enemy1", 2, 0, 0.18)]

@@ -280,7 +280,11 @@ public class PlayerTests
         shooter.AddComponent<PlayerShootPhoton>();
         MouseAt(player.transform.position.x + 2f, player.transform.position.y);
         var shots = New("bullet(Clone)", () => Do("click"));
-        Assert.Equal(new Vector2(20f, 0f), Assert.Single(shots).GetComponent<Rigidbody2D>().velocity);
+        Assert.Equal(new Vector2(10f, 0f), Assert.Single(shots).GetComponent<Rigidbody2D>().velocity);
+        // The speed is the same however near the mouse is.
+        MouseAt(player.transform.position.x, player.transform.position.y + 0.5f);
+        shots = New("bullet(Clone)", () => Do("click"));
+        Assert.Equal(new Vector2(0f, 10f), Assert.Single(shots).GetComponent<Rigidbody2D>().velocity);
     }
 
     [Fact]
