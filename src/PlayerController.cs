@@ -10,6 +10,7 @@ public class PlayerController : MonoBehaviour, IPunObservable
     private float cooldown_shoot = 0f;
     private GameObject [] player_array;
     private int player_random;
+    private GameObject melee_attack;
     private float time_shot = 0f;
     private float teleport_cooldown = 0f;
     public float speed_stat = 0f;
@@ -281,11 +282,11 @@ public class PlayerController : MonoBehaviour, IPunObservable
 
                 mousePos -= transform.position;
                 
-                // Only one melee hit exists at a time. Any existing one found by its clone name is
+                // Only one melee hit of this player exists at a time. The last one it spawned is
                 // destroyed before a new one spawns.
-                if(GameObject.Find("Melee_attack(Clone)")!=null)
+                if(melee_attack!=null)
                 {
-                PhotonNetwork.Destroy(GameObject.Find("Melee_attack(Clone)"));
+                PhotonNetwork.Destroy(melee_attack);
                 }
                 //different sprites for skins
                 if(skin==0)
@@ -297,6 +298,7 @@ public class PlayerController : MonoBehaviour, IPunObservable
                 // Size grows with level. At level 20 with stat 5, the scale gains 0.1 on both x
                 // and y.
                 projectile1.GetComponent<Transform>().localScale+= new Vector3(GameObject.Find("LevelManager").GetComponent<LevelPlayer>().level/200f*(bullet_cooldown_stat/5),GameObject.Find("LevelManager").GetComponent<LevelPlayer>().level/200f*(bullet_cooldown_stat/5),0);
+                melee_attack=projectile1;
                 StartCoroutine(Destroy1(projectile1,0.4f));
                 }
                 if(skin==1)

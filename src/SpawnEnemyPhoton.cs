@@ -305,8 +305,8 @@ public class SpawnEnemyPhoton : MonoBehaviour
 	}
 	/// <summary>
 	/// Removes the enemy with PhotonNetwork.Destroy once it is more than 20 units from the player
-	/// on x, or more than 15 units on y. Otherwise it checks again after the same delay. It stops
-	/// quietly when the enemy is already destroyed.
+	/// on x, or more than 15 units on y, or once that player has left. Otherwise it checks again
+	/// after the same delay. It stops quietly when the enemy is already destroyed.
 	/// </summary>
 	public IEnumerator Destroy3(GameObject gameobject1, float delay, GameObject[] player_array1, int player_random1)
 	{
@@ -314,9 +314,9 @@ public class SpawnEnemyPhoton : MonoBehaviour
 		// A null check catches enemies that were destroyed by other means during the wait.
 		if (gameobject1 != null)
 	{
-			// This reads the player array captured at spawn. If that player leaves, the stored
-			// element no longer refers to a live object.
-			if (Mathf.Abs(gameobject1.GetComponent<Transform>().position.x - player_array1[player_random1].transform.position.x) > 20 || Mathf.Abs(gameobject1.GetComponent<Transform>().position.y - player_array1[player_random1].transform.position.y) > 15)
+			// This reads the player array captured at spawn. If that player has left, the stored
+			// element compares equal to null and the enemy is removed.
+			if (player_array1[player_random1] == null || Mathf.Abs(gameobject1.GetComponent<Transform>().position.x - player_array1[player_random1].transform.position.x) > 20 || Mathf.Abs(gameobject1.GetComponent<Transform>().position.y - player_array1[player_random1].transform.position.y) > 15)
 			{
 				PhotonNetwork.Destroy(gameobject1);
 			}
