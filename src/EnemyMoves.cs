@@ -147,31 +147,31 @@ public class EnemyMoves : MonoBehaviour, IPunObservable
                 // destroy is delayed.
                 GetComponent<Transform>().position = new Vector3(-1000, 1000, 0);
 
-                StartCoroutine(DelatDestroy(this.gameObject, 1));
+                StartCoroutine(DelayDestroy(this.gameObject, 1));
             }
 
         }
     }
 
-    IEnumerator Destroy_particle(UnityEngine.GameObject gameobject1, float delay)
+    IEnumerator Destroy_particle(GameObject objectToDestroy, float delay)
     {
 
         //Wait for the specified delay time before continuing.
         yield return new WaitForSeconds(delay);
-        if (gameobject1 != null)
+        if (objectToDestroy != null)
         {
-            Object.Destroy(gameobject1);
+            Object.Destroy(objectToDestroy);
         }
     }
 
-    IEnumerator DelatDestroy(UnityEngine.GameObject gameobject1, float delay)
+    IEnumerator DelayDestroy(GameObject objectToDestroy, float delay)
     {
 
         //Wait for the specified delay time before continuing.
         yield return new WaitForSeconds(delay);
-        if (gameobject1 != null)
+        if (objectToDestroy != null)
         {
-            PhotonNetwork.Destroy(gameobject1);
+            PhotonNetwork.Destroy(objectToDestroy);
         }
     }
 

@@ -52,17 +52,17 @@ public class EnemyShoot : MonoBehaviour
         GameObject instance = PhotonNetwork.Instantiate(Path.Combine("PhotonPrefabs", "enemy_bullet"), transform.position, transform.rotation, 0);
         instance.GetComponent<Rigidbody2D>().velocity = transform.up * bullet_speed;
         // The owner network-destroys the bullet after 2 seconds if it still exists.
-        StartCoroutine(Destroy1(instance, 2));
+        StartCoroutine(DelayDestroy(instance, 2));
 
     }
-    IEnumerator Destroy1(UnityEngine.GameObject gameobject1, float delay)
+    IEnumerator DelayDestroy(GameObject objectToDestroy, float delay)
     {
 
         //Wait for the specified delay time before continuing.
         yield return new WaitForSeconds(delay);
-        if (gameobject1 != null)
+        if (objectToDestroy != null)
         {
-            PhotonNetwork.Destroy(gameobject1);
+            PhotonNetwork.Destroy(objectToDestroy);
         }
     }
 }

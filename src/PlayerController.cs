@@ -228,7 +228,7 @@ public class PlayerController : MonoBehaviour, IPunObservable
                 // Base skin speed is 25 plus level/3 × stat/5. At level 9 with
                 // bullet_cooldown_stat 5, that is 25 + 3 × 1 = 28.
                 projectile1.GetComponent<Rigidbody2D>().velocity = transform.up * (25+ GameObject.Find("LevelManager").GetComponent<LevelPlayer>().level/3f*(bullet_cooldown_stat/5));
-                StartCoroutine(Destroy1(projectile1,0.7f));
+                StartCoroutine(DelayDestroy(projectile1,0.7f));
                 }
                 if(skin==1)
                 {
@@ -238,13 +238,13 @@ public class PlayerController : MonoBehaviour, IPunObservable
                     projectile1.GetComponent<SyncBullet>().bullet_sprite=2;
                     projectile1.GetComponent<SpriteRenderer>().sprite=fireball;
                     projectile1.GetComponent<EnemyAI>().type=1;
-                    StartCoroutine(Destroy1(projectile1,0.4f));
+                    StartCoroutine(DelayDestroy(projectile1,0.4f));
                 }
                 if(skin==2)
                 {
                      projectile1.GetComponent<Rigidbody2D>().velocity = transform.up * 30;
                      projectile1.GetComponent<Transform>().localScale= new Vector3(0.1f,0.1f,0.1f);
-                    StartCoroutine(Destroy1(projectile1,3f));
+                    StartCoroutine(DelayDestroy(projectile1,3f));
                 }
     }
     //like cmdshoot but spawn two different bullets
@@ -269,8 +269,8 @@ public class PlayerController : MonoBehaviour, IPunObservable
                     // With ability 103, only the first bullet gets the different type.
                     projectile1.GetComponent<EnemyAI>().type=2;  
                 }
-                StartCoroutine(Destroy1(projectile2,0.4f));     
-                StartCoroutine(Destroy1(projectile1,0.4f));    
+                StartCoroutine(DelayDestroy(projectile2,0.4f));     
+                StartCoroutine(DelayDestroy(projectile1,0.4f));    
 
     }
     void Melee(int skin)
@@ -299,7 +299,7 @@ public class PlayerController : MonoBehaviour, IPunObservable
                 // and y.
                 projectile1.GetComponent<Transform>().localScale+= new Vector3(GameObject.Find("LevelManager").GetComponent<LevelPlayer>().level/200f*(bullet_cooldown_stat/5),GameObject.Find("LevelManager").GetComponent<LevelPlayer>().level/200f*(bullet_cooldown_stat/5),0);
                 melee_attack=projectile1;
-                StartCoroutine(Destroy1(projectile1,0.4f));
+                StartCoroutine(DelayDestroy(projectile1,0.4f));
                 }
                 if(skin==1)
                 {
@@ -311,7 +311,7 @@ public class PlayerController : MonoBehaviour, IPunObservable
                 projectile1.transform.up=direction;
                 // The shield has a fixed scale and lasts 2 s, longer than a normal hit.
                 projectile1.GetComponent<Transform>().localScale= new Vector3(0.5f,0.5f,1);
-                StartCoroutine(Destroy1(projectile1,2f));
+                StartCoroutine(DelayDestroy(projectile1,2f));
                 }
     }
     //for shotgun
@@ -428,37 +428,37 @@ public class PlayerController : MonoBehaviour, IPunObservable
                 projectile5.GetComponent<SyncBullet>().bullet_sprite=3;
                 projectile6.GetComponent<SyncBullet>().bullet_sprite=3;
                 projectile7.GetComponent<SyncBullet>().bullet_sprite=3;
-                StartCoroutine(Destroy1(projectile1,1f));
-                StartCoroutine(Destroy1(projectile2,1f));
-                StartCoroutine(Destroy1(projectile3,1f));
-                StartCoroutine(Destroy1(projectile4,1f));
-                StartCoroutine(Destroy1(projectile5,1f));
-                StartCoroutine(Destroy1(projectile6,1f));
-                StartCoroutine(Destroy1(projectile7,1f));
+                StartCoroutine(DelayDestroy(projectile1,1f));
+                StartCoroutine(DelayDestroy(projectile2,1f));
+                StartCoroutine(DelayDestroy(projectile3,1f));
+                StartCoroutine(DelayDestroy(projectile4,1f));
+                StartCoroutine(DelayDestroy(projectile5,1f));
+                StartCoroutine(DelayDestroy(projectile6,1f));
+                StartCoroutine(DelayDestroy(projectile7,1f));
                 }
                 else
                 {
-                StartCoroutine(Destroy1(projectile1,0.4f));
-                StartCoroutine(Destroy1(projectile2,0.4f));
-                StartCoroutine(Destroy1(projectile3,0.4f));
-                StartCoroutine(Destroy1(projectile4,0.4f));
-                StartCoroutine(Destroy1(projectile5,0.4f));
-                StartCoroutine(Destroy1(projectile6,0.4f));
-                StartCoroutine(Destroy1(projectile7,0.4f));
+                StartCoroutine(DelayDestroy(projectile1,0.4f));
+                StartCoroutine(DelayDestroy(projectile2,0.4f));
+                StartCoroutine(DelayDestroy(projectile3,0.4f));
+                StartCoroutine(DelayDestroy(projectile4,0.4f));
+                StartCoroutine(DelayDestroy(projectile5,0.4f));
+                StartCoroutine(DelayDestroy(projectile6,0.4f));
+                StartCoroutine(DelayDestroy(projectile7,0.4f));
                 }
     }
     //feature used in shooting thta deletes object after a delay
-     public IEnumerator Destroy1(GameObject gameobject1, float delay)
+     public IEnumerator DelayDestroy(GameObject objectToDestroy, float delay)
     {
         // Only the owner, or the master client, can destroy a networked object with
         // PhotonNetwork.Destroy. This coroutine runs on the creator's client.
         yield return new WaitForSeconds(delay);
         //added some error handling
-        if(gameobject1!=null)
+        if(objectToDestroy!=null)
         {
         // The object may already be gone, for example after a hit or the melee replacement, so
         // null is checked after the wait.
-        PhotonNetwork.Destroy(gameobject1);
+        PhotonNetwork.Destroy(objectToDestroy);
         }
 
     }
@@ -482,23 +482,23 @@ public class PlayerController : MonoBehaviour, IPunObservable
                 // axis. Turning during the burst therefore steers later shots.
                 GameObject projectile=PhotonNetwork.Instantiate(System.IO.Path.Combine("PhotonPrefabs","bullet"), transform.position, Quaternion.identity, 0);
                 projectile.GetComponent<Rigidbody2D>().velocity = transform.up * 10;
-                StartCoroutine(Destroy1(projectile,0.4f));
+                StartCoroutine(DelayDestroy(projectile,0.4f));
                 yield return new WaitForSeconds(0.2f);
                 GameObject projectile1=PhotonNetwork.Instantiate(System.IO.Path.Combine("PhotonPrefabs","bullet"), transform.position, Quaternion.identity, 0);
                 projectile1.GetComponent<Rigidbody2D>().velocity = transform.up * 10;
-                StartCoroutine(Destroy1(projectile1,0.4f));
+                StartCoroutine(DelayDestroy(projectile1,0.4f));
                 yield return new WaitForSeconds(0.2f);
                 GameObject projectile2=PhotonNetwork.Instantiate(System.IO.Path.Combine("PhotonPrefabs","bullet"), transform.position, Quaternion.identity, 0);
                 projectile2.GetComponent<Rigidbody2D>().velocity = transform.up * 10;
-                StartCoroutine(Destroy1(projectile2,0.4f));
+                StartCoroutine(DelayDestroy(projectile2,0.4f));
                 yield return new WaitForSeconds(0.2f);
                 GameObject projectile3=PhotonNetwork.Instantiate(System.IO.Path.Combine("PhotonPrefabs","bullet"), transform.position, Quaternion.identity, 0);
                 projectile3.GetComponent<Rigidbody2D>().velocity = transform.up * 10;
-                StartCoroutine(Destroy1(projectile3,0.4f));
+                StartCoroutine(DelayDestroy(projectile3,0.4f));
                 yield return new WaitForSeconds(0.2f);
                 GameObject projectile4=PhotonNetwork.Instantiate(System.IO.Path.Combine("PhotonPrefabs","bullet"), transform.position, Quaternion.identity, 0);
                 projectile4.GetComponent<Rigidbody2D>().velocity = transform.up * 10;
-                StartCoroutine(Destroy1(projectile4,0.4f));
+                StartCoroutine(DelayDestroy(projectile4,0.4f));
 
     }
     //recomputing stats from the level every frame
@@ -569,51 +569,51 @@ public class PlayerController : MonoBehaviour, IPunObservable
                  GameObject projectile1=PhotonNetwork.Instantiate(System.IO.Path.Combine("PhotonPrefabs","bullet"), transform.position, Quaternion.identity, 0);
                  projectile1.GetComponent<Rigidbody2D>().velocity = transform.up * 10;
                  projectile1.GetComponent<SpriteRenderer>().color=Color.blue;
-                StartCoroutine(Destroy1(projectile1,0.4f));
+                StartCoroutine(DelayDestroy(projectile1,0.4f));
                 GameObject projectile2=PhotonNetwork.Instantiate(System.IO.Path.Combine("PhotonPrefabs","bullet"), transform.position, Quaternion.identity, 0);
                  projectile2.GetComponent<Rigidbody2D>().velocity = transform.right * 10;
                  projectile2.GetComponent<SpriteRenderer>().color=Color.blue;
-                StartCoroutine(Destroy1(projectile2,0.4f));
+                StartCoroutine(DelayDestroy(projectile2,0.4f));
                 GameObject projectile3=PhotonNetwork.Instantiate(System.IO.Path.Combine("PhotonPrefabs","bullet"), transform.position, Quaternion.identity, 0);
                  projectile3.GetComponent<Rigidbody2D>().velocity = -transform.right * 10;
                  projectile3.GetComponent<SpriteRenderer>().color=Color.blue;
-                StartCoroutine(Destroy1(projectile3,0.4f));
+                StartCoroutine(DelayDestroy(projectile3,0.4f));
                 GameObject projectile4=PhotonNetwork.Instantiate(System.IO.Path.Combine("PhotonPrefabs","bullet"), transform.position, Quaternion.identity, 0);
                  projectile4.GetComponent<Rigidbody2D>().velocity = -transform.up * 10;
                  projectile4.GetComponent<SpriteRenderer>().color=Color.blue;
-                StartCoroutine(Destroy1(projectile4,0.4f));
+                StartCoroutine(DelayDestroy(projectile4,0.4f));
                 GameObject projectile5=PhotonNetwork.Instantiate(System.IO.Path.Combine("PhotonPrefabs","bullet"), transform.position, Quaternion.identity, 0);
                  projectile5.GetComponent<SpriteRenderer>().color=Color.blue;
                  projectile5.GetComponent<Rigidbody2D>().velocity = transform.up * 7;
-                StartCoroutine(Destroy1(projectile5,0.4f));
+                StartCoroutine(DelayDestroy(projectile5,0.4f));
                 GameObject projectile6=PhotonNetwork.Instantiate(System.IO.Path.Combine("PhotonPrefabs","bullet"), transform.position, Quaternion.identity, 0);
                  projectile6.GetComponent<SpriteRenderer>().color=Color.blue;
                  projectile6.GetComponent<Rigidbody2D>().velocity = transform.right * 7;
-                StartCoroutine(Destroy1(projectile6,0.4f));
+                StartCoroutine(DelayDestroy(projectile6,0.4f));
                 GameObject projectile7=PhotonNetwork.Instantiate(System.IO.Path.Combine("PhotonPrefabs","bullet"), transform.position, Quaternion.identity, 0);
                  projectile7.GetComponent<Rigidbody2D>().velocity = -transform.right * 7;
                  projectile7.GetComponent<SpriteRenderer>().color=Color.blue;
-                StartCoroutine(Destroy1(projectile7,0.4f));
+                StartCoroutine(DelayDestroy(projectile7,0.4f));
                 GameObject projectile8=PhotonNetwork.Instantiate(System.IO.Path.Combine("PhotonPrefabs","bullet"), transform.position, Quaternion.identity, 0);
                  projectile8.GetComponent<Rigidbody2D>().velocity = -transform.up * 7;
                  projectile8.GetComponent<SpriteRenderer>().color=Color.blue;
-                StartCoroutine(Destroy1(projectile8,0.4f));
+                StartCoroutine(DelayDestroy(projectile8,0.4f));
                 GameObject projectile9=PhotonNetwork.Instantiate(System.IO.Path.Combine("PhotonPrefabs","bullet"), transform.position, Quaternion.identity, 0);
                  projectile9.GetComponent<SpriteRenderer>().color=Color.blue;
                  projectile9.GetComponent<Rigidbody2D>().velocity = transform.up * 7;
-                StartCoroutine(Destroy1(projectile9,0.4f));
+                StartCoroutine(DelayDestroy(projectile9,0.4f));
                 GameObject projectile10=PhotonNetwork.Instantiate(System.IO.Path.Combine("PhotonPrefabs","bullet"), transform.position, Quaternion.identity, 0);
                  projectile10.GetComponent<SpriteRenderer>().color=Color.blue;
                  projectile10.GetComponent<Rigidbody2D>().velocity = transform.right * 7;
-                StartCoroutine(Destroy1(projectile10,0.4f));
+                StartCoroutine(DelayDestroy(projectile10,0.4f));
                 GameObject projectile11=PhotonNetwork.Instantiate(System.IO.Path.Combine("PhotonPrefabs","bullet"), transform.position, Quaternion.identity, 0);
                  projectile11.GetComponent<Rigidbody2D>().velocity = -transform.right * 7;
                  projectile11.GetComponent<SpriteRenderer>().color=Color.blue;
-                StartCoroutine(Destroy1(projectile11,0.4f));
+                StartCoroutine(DelayDestroy(projectile11,0.4f));
                 GameObject projectile12=PhotonNetwork.Instantiate(System.IO.Path.Combine("PhotonPrefabs","bullet"), transform.position, Quaternion.identity, 0);
                  projectile12.GetComponent<Rigidbody2D>().velocity = -transform.up * 7;
                  projectile12.GetComponent<SpriteRenderer>().color=Color.blue;
-                StartCoroutine(Destroy1(projectile12,0.4f));
+                StartCoroutine(DelayDestroy(projectile12,0.4f));
                 projectile1.GetComponent<EnemyAI>().type=1;  
                 projectile2.GetComponent<EnemyAI>().type=1;  
                 projectile3.GetComponent<EnemyAI>().type=1;  

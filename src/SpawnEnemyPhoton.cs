@@ -113,7 +113,7 @@ public class SpawnEnemyPhoton : MonoBehaviour
 			{
 				enemy.GetComponent<AIDestinationSetter>().target = player_array[player_random].GetComponent<Transform>();
 				// The distance check runs every 6 seconds against the player picked at spawn time.
-				StartCoroutine(Destroy3(enemy, 6f, player_array, player_random));
+				StartCoroutine(DestroyWhenFar(enemy, 6f, player_array, player_random));
 			}
 		}
 	}
@@ -132,7 +132,7 @@ public class SpawnEnemyPhoton : MonoBehaviour
 			if (player_array[player_random].transform.position.x > 64 && player_array[player_random].transform.position.x < 165)
 			{
 				enemy.GetComponent<AIDestinationSetter>().target = player_array[player_random].GetComponent<Transform>();
-				StartCoroutine(Destroy3(enemy, 6f, player_array, player_random));
+				StartCoroutine(DestroyWhenFar(enemy, 6f, player_array, player_random));
 			}
 		}
 	}
@@ -152,7 +152,7 @@ public class SpawnEnemyPhoton : MonoBehaviour
 			if (player_array[player_random].transform.position.x > 164 && player_array[player_random].transform.position.x < 264)
 			{
 				enemy.GetComponent<AIDestinationSetter>().target = player_array[player_random].GetComponent<Transform>();
-				StartCoroutine(Destroy3(enemy, 6f, player_array, player_random));
+				StartCoroutine(DestroyWhenFar(enemy, 6f, player_array, player_random));
 			}
 		}
 	}
@@ -171,7 +171,7 @@ public class SpawnEnemyPhoton : MonoBehaviour
 			if (player_array[player_random].transform.position.x > 64 && player_array[player_random].transform.position.x < 165)
 			{
 				enemy.GetComponent<AIDestinationSetter>().target = player_array[player_random].GetComponent<Transform>();
-				StartCoroutine(Destroy3(enemy, 6f, player_array, player_random));
+				StartCoroutine(DestroyWhenFar(enemy, 6f, player_array, player_random));
 			}
 		}
 	}
@@ -192,7 +192,7 @@ public class SpawnEnemyPhoton : MonoBehaviour
 			if (player_array[player_random].transform.position.x > 165 && player_array[player_random].transform.position.x < 264)
 			{
 				enemy.GetComponent<AIDestinationSetter>().target = player_array[player_random].GetComponent<Transform>();
-				StartCoroutine(Destroy3(enemy, 6f, player_array, player_random));
+				StartCoroutine(DestroyWhenFar(enemy, 6f, player_array, player_random));
 			}
 		}
 	}
@@ -210,7 +210,7 @@ public class SpawnEnemyPhoton : MonoBehaviour
 			if (player_array[player_random].transform.position.x > 165 && player_array[player_random].transform.position.x < 264)
 			{
 				enemy.GetComponent<AIDestinationSetter>().target = player_array[player_random].GetComponent<Transform>();
-				StartCoroutine(Destroy3(enemy, 6f, player_array, player_random));
+				StartCoroutine(DestroyWhenFar(enemy, 6f, player_array, player_random));
 			}
 		}
 	}
@@ -228,7 +228,7 @@ public class SpawnEnemyPhoton : MonoBehaviour
 			if (player_array[player_random].transform.position.x > 264 && player_array[player_random].transform.position.x < 365)
 			{
 				enemy.GetComponent<AIDestinationSetter>().target = player_array[player_random].GetComponent<Transform>();
-				StartCoroutine(Destroy3(enemy, 6f, player_array, player_random));
+				StartCoroutine(DestroyWhenFar(enemy, 6f, player_array, player_random));
 			}
 		}
 	}
@@ -246,7 +246,7 @@ public class SpawnEnemyPhoton : MonoBehaviour
 			if (player_array[player_random].transform.position.x > 264 && player_array[player_random].transform.position.x < 365)
 			{
 				enemy.GetComponent<AIDestinationSetter>().target = player_array[player_random].GetComponent<Transform>();
-				StartCoroutine(Destroy3(enemy, 6f, player_array, player_random));
+				StartCoroutine(DestroyWhenFar(enemy, 6f, player_array, player_random));
 			}
 	}
 }
@@ -261,7 +261,7 @@ public class SpawnEnemyPhoton : MonoBehaviour
 		else
 		{
 			Vector2 spawnPos = new Vector2(transform.position.x, transform.position.y);
-			// Bosses get no Destroy3 check, so distance never removes them.
+			// Bosses get no DestroyWhenFar check, so distance never removes them.
 			GameObject enemy = PhotonNetwork.InstantiateSceneObject(Path.Combine("PhotonPrefabs", "boss1"), spawnPos, Quaternion.identity);
 			if (player_array[player_random].transform.position.x > 64 && player_array[player_random].transform.position.x < 165)
 			{
@@ -308,21 +308,21 @@ public class SpawnEnemyPhoton : MonoBehaviour
 	/// on x, or more than 15 units on y, or once that player has left. Otherwise it checks again
 	/// after the same delay. It stops quietly when the enemy is already destroyed.
 	/// </summary>
-	public IEnumerator Destroy3(GameObject gameobject1, float delay, GameObject[] player_array1, int player_random1)
+	public IEnumerator DestroyWhenFar(GameObject enemy, float delay, GameObject[] players, int player_index)
 	{
 		yield return new WaitForSeconds(delay);
 		// A null check catches enemies that were destroyed by other means during the wait.
-		if (gameobject1 != null)
+		if (enemy != null)
 	{
 			// This reads the player array captured at spawn. If that player has left, the stored
 			// element compares equal to null and the enemy is removed.
-			if (player_array1[player_random1] == null || Mathf.Abs(gameobject1.GetComponent<Transform>().position.x - player_array1[player_random1].transform.position.x) > 20 || Mathf.Abs(gameobject1.GetComponent<Transform>().position.y - player_array1[player_random1].transform.position.y) > 15)
+			if (players[player_index] == null || Mathf.Abs(enemy.GetComponent<Transform>().position.x - players[player_index].transform.position.x) > 20 || Mathf.Abs(enemy.GetComponent<Transform>().position.y - players[player_index].transform.position.y) > 15)
 			{
-				PhotonNetwork.Destroy(gameobject1);
+				PhotonNetwork.Destroy(enemy);
 			}
 			else
 			{
-				StartCoroutine(Destroy3(gameobject1, delay, player_array1, player_random1));
+				StartCoroutine(DestroyWhenFar(enemy, delay, players, player_index));
 			}
 		}
 	}
