@@ -3,7 +3,7 @@ using UnityEngine;
 public class DestroyEnemy : MonoBehaviour
 {
     // Start is called before the first frame update
-    float Destroy1;
+    float time_alive;
     void Start()
     {
 
@@ -14,8 +14,8 @@ public class DestroyEnemy : MonoBehaviour
 
     {
         // Removes this object after it has existed for more than 10 seconds.
-        Destroy1 += Time.deltaTime;
-        if (Destroy1 > 10)
+        time_alive += Time.deltaTime;
+        if (time_alive > 10)
         {
             Object.Destroy(this.gameObject);
         }

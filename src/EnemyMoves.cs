@@ -92,8 +92,8 @@ public class EnemyMoves : MonoBehaviour, IPunObservable
         // once per client.
         if (Added == 1)
         {
-            GameObject spawnedteleporter1 = Instantiate(particle_blood, GetComponent<Transform>().position, Quaternion.identity);
-            Destroy(spawnedteleporter1, 0.5f);
+            GameObject spawnedParticle = Instantiate(particle_blood, GetComponent<Transform>().position, Quaternion.identity);
+            Destroy(spawnedParticle, 0.5f);
             // Adds score to this client's own player, the one the camera follows.
             Camera.main.GetComponent<CameraMove>().playerTransform.GetComponent<HealthBar>().score += 1;
             Camera.main.GetComponent<CameraShake>().ShakeCamera();

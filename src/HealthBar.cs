@@ -177,14 +177,14 @@ public class HealthBar : MonoBehaviour
                 slider.value = health;
             }
             // Health stays at 0 or below while the room is left, so only the first such frame
-            // starts DisandLoad.
+            // starts DisconnectAndLoad.
             if (health <= 0 && !leaving)
             {
                 Debug.Log("Dead");
                 if (photonView.IsMine)
                 {
                     leaving = true;
-                    StartCoroutine(DisandLoad());
+                    StartCoroutine(DisconnectAndLoad());
                 }
             }
         }
@@ -194,7 +194,7 @@ public class HealthBar : MonoBehaviour
     /// Waits until the room is left before loading the menu. MenuData is removed so the menu
     /// creates a new one.
     /// </summary>
-    IEnumerator DisandLoad()
+    IEnumerator DisconnectAndLoad()
     {
         PhotonNetwork.LeaveRoom();
 

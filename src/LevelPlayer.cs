@@ -56,8 +56,8 @@ public class LevelPlayer : MonoBehaviour
             {
                 // Levelling up fully heals every player.
                 player_array[j].GetComponent<HealthBar>().health = 1;
-                GameObject spawnedteleporter1 = Instantiate(particle_level, player_array[j].GetComponent<Transform>().position, Quaternion.identity);
-                Destroy(spawnedteleporter1, 4);
+                GameObject spawnedParticle = Instantiate(particle_level, player_array[j].GetComponent<Transform>().position, Quaternion.identity);
+                Destroy(spawnedParticle, 4);
             }
             level++;
             experience -= experienceToNextLevel;

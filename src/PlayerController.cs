@@ -213,15 +213,15 @@ public class PlayerController : MonoBehaviour, IPunObservable
 
                 mousePos -= transform.position;
 
-                // params1[0] stays null unless skin is 1. It is passed as instantiation data so
-                // other clients receive the skin flag.
-                object[] params1 = new object[1];
+                // instantiationData[0] stays null unless skin is 1. Photon passes it on, so other
+                // clients receive the skin flag.
+                object[] instantiationData = new object[1];
                 //additional info for abilities that just change color
                 if(skin==1)
                 {
-                params1[0]=2;
+                instantiationData[0]=2;
                 }
-                GameObject projectile1=PhotonNetwork.Instantiate(System.IO.Path.Combine("PhotonPrefabs","bullet"), transform.position, Quaternion.identity, 0, params1);  
+                GameObject projectile1=PhotonNetwork.Instantiate(System.IO.Path.Combine("PhotonPrefabs","bullet"), transform.position, Quaternion.identity, 0, instantiationData);  
                 //different scaling based on if skin or not
                 if(skin==0)
                 {
@@ -318,23 +318,23 @@ public class PlayerController : MonoBehaviour, IPunObservable
    void CmdShootShotgun(int skin)
     {
              //additional sprite change
-             object[] params1 = new object[1];
+             object[] instantiationData = new object[1];
              //depending on what skin shotgun ablities will have
             if(ability==302f && skin!=1)
              {
-                params1[0]=1;
+                instantiationData[0]=1;
              }
             if(skin==1)
              {
-                params1[0]=3;
+                instantiationData[0]=3;
              }
              if(ability==301f && skin!=1)
              {
-                params1[0]=0;
+                instantiationData[0]=0;
              }
              if(ability==303f && skin!=1)
              {
-                params1[0]=4;
+                instantiationData[0]=4;
              }
             Vector3 mousePos = Input.mousePosition;
                 mousePos.z = 0f;
@@ -343,13 +343,13 @@ public class PlayerController : MonoBehaviour, IPunObservable
 
                 mousePos -= transform.position;
                 //7 different bulelts with different velocities and offsets
-                GameObject projectile1=PhotonNetwork.Instantiate(System.IO.Path.Combine("PhotonPrefabs","bullet"), new Vector3(transform.position.x-Random.Range(0,1f),transform.position.y-Random.Range(0,1f),transform.position.z), Quaternion.identity, 0,params1);
-                GameObject projectile2=PhotonNetwork.Instantiate(System.IO.Path.Combine("PhotonPrefabs","bullet"), new Vector3(transform.position.x-Random.Range(0.2f,1),transform.position.y-Random.Range(0,1f),transform.position.z), Quaternion.identity, 0,params1);
-                GameObject projectile3=PhotonNetwork.Instantiate(System.IO.Path.Combine("PhotonPrefabs","bullet"), new Vector3(transform.position.x-Random.Range(0.1f,1.01f),transform.position.y-Random.Range(0,1f),transform.position.z), Quaternion.identity, 0,params1);
-                GameObject projectile4=PhotonNetwork.Instantiate(System.IO.Path.Combine("PhotonPrefabs","bullet"), new Vector3(transform.position.x-Random.Range(0.02f,1),transform.position.y-Random.Range(0,1f),transform.position.z), Quaternion.identity, 0,params1);
-                GameObject projectile5=PhotonNetwork.Instantiate(System.IO.Path.Combine("PhotonPrefabs","bullet"), new Vector3(transform.position.x-Random.Range(0.03f,1),transform.position.y-Random.Range(0,1f),transform.position.z), Quaternion.identity, 0,params1);
-                GameObject projectile6=PhotonNetwork.Instantiate(System.IO.Path.Combine("PhotonPrefabs","bullet"), new Vector3(transform.position.x+Random.Range(0.04f,1),transform.position.y+Random.Range(0,1f),transform.position.z), Quaternion.identity, 0,params1);
-                GameObject projectile7=PhotonNetwork.Instantiate(System.IO.Path.Combine("PhotonPrefabs","bullet"), new Vector3(transform.position.x+Random.Range(0.05f,1),transform.position.y+Random.Range(0,1f),transform.position.z), Quaternion.identity, 0,params1);
+                GameObject projectile1=PhotonNetwork.Instantiate(System.IO.Path.Combine("PhotonPrefabs","bullet"), new Vector3(transform.position.x-Random.Range(0,1f),transform.position.y-Random.Range(0,1f),transform.position.z), Quaternion.identity, 0,instantiationData);
+                GameObject projectile2=PhotonNetwork.Instantiate(System.IO.Path.Combine("PhotonPrefabs","bullet"), new Vector3(transform.position.x-Random.Range(0.2f,1),transform.position.y-Random.Range(0,1f),transform.position.z), Quaternion.identity, 0,instantiationData);
+                GameObject projectile3=PhotonNetwork.Instantiate(System.IO.Path.Combine("PhotonPrefabs","bullet"), new Vector3(transform.position.x-Random.Range(0.1f,1.01f),transform.position.y-Random.Range(0,1f),transform.position.z), Quaternion.identity, 0,instantiationData);
+                GameObject projectile4=PhotonNetwork.Instantiate(System.IO.Path.Combine("PhotonPrefabs","bullet"), new Vector3(transform.position.x-Random.Range(0.02f,1),transform.position.y-Random.Range(0,1f),transform.position.z), Quaternion.identity, 0,instantiationData);
+                GameObject projectile5=PhotonNetwork.Instantiate(System.IO.Path.Combine("PhotonPrefabs","bullet"), new Vector3(transform.position.x-Random.Range(0.03f,1),transform.position.y-Random.Range(0,1f),transform.position.z), Quaternion.identity, 0,instantiationData);
+                GameObject projectile6=PhotonNetwork.Instantiate(System.IO.Path.Combine("PhotonPrefabs","bullet"), new Vector3(transform.position.x+Random.Range(0.04f,1),transform.position.y+Random.Range(0,1f),transform.position.z), Quaternion.identity, 0,instantiationData);
+                GameObject projectile7=PhotonNetwork.Instantiate(System.IO.Path.Combine("PhotonPrefabs","bullet"), new Vector3(transform.position.x+Random.Range(0.05f,1),transform.position.y+Random.Range(0,1f),transform.position.z), Quaternion.identity, 0,instantiationData);
                 // Only projectile1's speed lacks the level bonus.
                 projectile1.GetComponent<Rigidbody2D>().velocity = projectile1.GetComponent<Rigidbody2D>().velocity = transform.up*(15+Random.Range(-3.01f,3));
                 // Each pellet has a speed of 15 ± about 3 plus level/4 × stat/5. At level 8 with
