@@ -13,7 +13,7 @@ public class EchoEffect : MonoBehaviour
         {
             // Spawns a short-lived copy at the current position, turned toward the mouse, and
             // removes it after one second.
-            GameObject instance = (GameObject)Instantiate(echo, transform.position, Quaternion.identity);
+            GameObject instance = Instantiate(echo, transform.position, Quaternion.identity);
             FaceMouse(instance);
             timeBtwSpawns = startTimeBtwSpawns;
             Destroy(instance, 1f);

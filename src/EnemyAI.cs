@@ -46,7 +46,7 @@ public class EnemyAI : MonoBehaviour
                 }
                 if (GameObject.Find("MenuData").GetComponent<MenuData>().main_player_class == 2)
                 {
-                    collision.gameObject.GetComponent<EnemyMoves>().Health += -(0.8f + (LevelManager.GetComponent<LevelPlayer>().level / 3f) * (damage_stats_end / 5)); ;
+                    collision.gameObject.GetComponent<EnemyMoves>().Health += -(0.8f + (LevelManager.GetComponent<LevelPlayer>().level / 3f) * (damage_stats_end / 5));
                 }
                 if (GameObject.Find("MenuData").GetComponent<MenuData>().main_player_class == 3)
                 {
@@ -63,7 +63,7 @@ public class EnemyAI : MonoBehaviour
                 {
                     // Here level / 3 is integer division, so the bonus rises only every third
                     // level.
-                    collision.gameObject.GetComponent<EnemyMoves>().Health += -(5 + (LevelManager.GetComponent<LevelPlayer>().level / 3) * (damage_stats_end / 6)); ;
+                    collision.gameObject.GetComponent<EnemyMoves>().Health += -(5 + (LevelManager.GetComponent<LevelPlayer>().level / 3) * (damage_stats_end / 6));
                 }
             }
             if (type == 2)

@@ -191,7 +191,6 @@ public class EnemyMoves : MonoBehaviour, IPunObservable
         else
         {
             // Network player, receive data
-            // Network player, receive data
             Health = (float)stream.ReceiveNext();
         }
     }

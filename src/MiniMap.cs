@@ -78,16 +78,14 @@ public class MiniMap : MonoBehaviour
                 var main = GetComponent<ParticleSystem>().main;
                 if (player.transform.position.x < 64)
                 {
-                    ParticleSystem.MinMaxGradient color2 = new ParticleSystem.MinMaxGradient(new Color32(88, 255, 61, 255), new Color32(221, 202, 5, 255));
-                    main.startColor = color2;
+                    main.startColor = new ParticleSystem.MinMaxGradient(new Color32(88, 255, 61, 255), new Color32(221, 202, 5, 255));
                 }
                 // The zone between 64 and 165 uses size 0.2; every other zone resets the size to
                 // 0.1.
                 if (player.transform.position.x > 64 && player.transform.position.x < 165)
                 {
                     main.startSize = 0.2f;
-                    ParticleSystem.MinMaxGradient color1 = new ParticleSystem.MinMaxGradient(new Color32(155, 135, 12, 255), new Color32(255, 215, 0, 255));
-                    main.startColor = color1;
+                    main.startColor = new ParticleSystem.MinMaxGradient(new Color32(155, 135, 12, 255), new Color32(255, 215, 0, 255));
                 }
                 else
                 {
@@ -95,15 +93,13 @@ public class MiniMap : MonoBehaviour
                 }
                 if (player.transform.position.x > 165 && player.transform.position.x < 264)
                 {
-                    ParticleSystem.MinMaxGradient color = new ParticleSystem.MinMaxGradient(new Color32(139, 0, 0, 255), new Color32(255, 65, 0, 255));
-                    main.startColor = color;
+                    main.startColor = new ParticleSystem.MinMaxGradient(new Color32(139, 0, 0, 255), new Color32(255, 65, 0, 255));
                 }
 
                 // The zone between 264 and 365 sets no colour and keeps the previous one.
                 if (player.transform.position.x > 365)
                 {
-                    ParticleSystem.MinMaxGradient color1 = new ParticleSystem.MinMaxGradient(new Color32(139, 0, 0, 255), new Color32(255, 65, 0, 255));
-                    main.startColor = color1;
+                    main.startColor = new ParticleSystem.MinMaxGradient(new Color32(139, 0, 0, 255), new Color32(255, 65, 0, 255));
                 }
             }
         }

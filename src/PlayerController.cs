@@ -206,13 +206,6 @@ public class PlayerController : MonoBehaviour, IPunObservable
     //shooting for shotgun and assasin
     void CmdShoot(int skin)
     {
-            Vector3 mousePos = Input.mousePosition;
-                mousePos.z = 0f;
-                //Transform the mouse poisitions from screen to world
-                mousePos = Camera.main.ScreenToWorldPoint(mousePos);
-
-                mousePos -= transform.position;
-
                 // instantiationData[0] stays null unless skin is 1. Photon passes it on, so other
                 // clients receive the skin flag.
                 object[] instantiationData = new object[1];
@@ -250,12 +243,6 @@ public class PlayerController : MonoBehaviour, IPunObservable
     //like cmdshoot but spawn two different bullets
     void CmdShootRogue()
     {
-            Vector3 mousePos = Input.mousePosition;
-                mousePos.z = 0f;
-                //Transform the mouse poisitions from screen to world
-                mousePos = Camera.main.ScreenToWorldPoint(mousePos);
-
-                mousePos -= transform.position;
                 //2 diferent projectiles
                 GameObject projectile1=PhotonNetwork.Instantiate(System.IO.Path.Combine("PhotonPrefabs","bullet"), new Vector3(transform.position.x-0.5f,transform.position.y-0.5f,transform.position.z), Quaternion.identity, 0);
                 GameObject projectile2=PhotonNetwork.Instantiate(System.IO.Path.Combine("PhotonPrefabs","bullet"), new Vector3(transform.position.x+0.5f,transform.position.y+0.5f,transform.position.z), Quaternion.identity, 0);
@@ -336,12 +323,6 @@ public class PlayerController : MonoBehaviour, IPunObservable
              {
                 instantiationData[0]=4;
              }
-            Vector3 mousePos = Input.mousePosition;
-                mousePos.z = 0f;
-                //Transform the mouse poisitions from screen to world
-                mousePos = Camera.main.ScreenToWorldPoint(mousePos);
-
-                mousePos -= transform.position;
                 //7 different bulelts with different velocities and offsets
                 GameObject projectile1=PhotonNetwork.Instantiate(System.IO.Path.Combine("PhotonPrefabs","bullet"), new Vector3(transform.position.x-Random.Range(0,1f),transform.position.y-Random.Range(0,1f),transform.position.z), Quaternion.identity, 0,instantiationData);
                 GameObject projectile2=PhotonNetwork.Instantiate(System.IO.Path.Combine("PhotonPrefabs","bullet"), new Vector3(transform.position.x-Random.Range(0.2f,1),transform.position.y-Random.Range(0,1f),transform.position.z), Quaternion.identity, 0,instantiationData);

@@ -45,8 +45,7 @@ public class PlayerShootPhoton : MonoBehaviour, IPunObservable
 		// The prefab is loaded by the path "PhotonPrefabs/bullet", so it must sit in a Resources
 		// folder under that name.
 		GameObject bullet = PhotonNetwork.Instantiate(Path.Combine("PhotonPrefabs", "bullet"), this.transform.position, Quaternion.identity);
-		Rigidbody2D rigidbodyObj = bullet.GetComponent<Rigidbody2D>();
-		rigidbodyObj.velocity = new Vector2(mouse.x, mouse.y).normalized * bulletSpeed;
+		bullet.GetComponent<Rigidbody2D>().velocity = new Vector2(mouse.x, mouse.y).normalized * bulletSpeed;
 	}
 
 

@@ -94,7 +94,7 @@ public class SpawnEnemyPhoton : MonoBehaviour
 		// Rounding a float in [0, Length - 1] gives an index from 0 to Length - 1. With 3 players
 		// the range is [0, 2]: index 1 covers [0.5, 1.5), while 0 and 2 each cover only half that
 		// width.
-		player_random = Mathf.RoundToInt(Random.Range(0f, player_array.Length - 1)); ;
+		player_random = Mathf.RoundToInt(Random.Range(0f, player_array.Length - 1));
 		// The spawner skips this tick when the picked player is more than 35 units away on either
 		// axis.
 		if (Mathf.Abs(GetComponent<Transform>().position.x - player_array[player_random].transform.position.x) > 35 || Mathf.Abs(GetComponent<Transform>().position.y - player_array[player_random].transform.position.y) > 35)
@@ -120,7 +120,7 @@ public class SpawnEnemyPhoton : MonoBehaviour
 	void SpawnEnemy2()
 	{
 		player_array = GameObject.FindGameObjectsWithTag("Player");
-		player_random = Mathf.RoundToInt(Random.Range(0f, player_array.Length - 1)); ;
+		player_random = Mathf.RoundToInt(Random.Range(0f, player_array.Length - 1));
 		if (Mathf.Abs(GetComponent<Transform>().position.x - player_array[player_random].transform.position.x) > 35 || Mathf.Abs(GetComponent<Transform>().position.y - player_array[player_random].transform.position.y) > 35)
 		{ }
 		else
@@ -139,7 +139,7 @@ public class SpawnEnemyPhoton : MonoBehaviour
 	void SpawnEnemy2_zone3()
 	{
 		player_array = GameObject.FindGameObjectsWithTag("Player");
-		player_random = Mathf.RoundToInt(Random.Range(0f, player_array.Length - 1)); ;
+		player_random = Mathf.RoundToInt(Random.Range(0f, player_array.Length - 1));
 		if (Mathf.Abs(GetComponent<Transform>().position.x - player_array[player_random].transform.position.x) > 35 || Mathf.Abs(GetComponent<Transform>().position.y - player_array[player_random].transform.position.y) > 35)
 		{ }
 		else
@@ -159,7 +159,7 @@ public class SpawnEnemyPhoton : MonoBehaviour
 	void SpawnEnemy3()
 	{
 		player_array = GameObject.FindGameObjectsWithTag("Player");
-		player_random = Mathf.RoundToInt(Random.Range(0f, player_array.Length - 1)); ;
+		player_random = Mathf.RoundToInt(Random.Range(0f, player_array.Length - 1));
 		if (Mathf.Abs(GetComponent<Transform>().position.x - player_array[player_random].transform.position.x) > 35 || Mathf.Abs(GetComponent<Transform>().position.y - player_array[player_random].transform.position.y) > 35)
 		{ }
 		else
@@ -253,7 +253,7 @@ public class SpawnEnemyPhoton : MonoBehaviour
 	void SpawnBoss1()
 	{
 		player_array = GameObject.FindGameObjectsWithTag("Player");
-		player_random = Mathf.RoundToInt(Random.Range(0f, player_array.Length - 1)); ;
+		player_random = Mathf.RoundToInt(Random.Range(0f, player_array.Length - 1));
 		// Bosses use a tighter trigger than enemies: the player must be within 10 units on both
 		// axes.
 		if (Mathf.Abs(GetComponent<Transform>().position.x - player_array[player_random].transform.position.x) > 10 || Mathf.Abs(GetComponent<Transform>().position.y - player_array[player_random].transform.position.y) > 10)
@@ -272,7 +272,7 @@ public class SpawnEnemyPhoton : MonoBehaviour
 	void SpawnBoss2()
 	{
 		player_array = GameObject.FindGameObjectsWithTag("Player");
-		player_random = Mathf.RoundToInt(Random.Range(0f, player_array.Length - 1)); ;
+		player_random = Mathf.RoundToInt(Random.Range(0f, player_array.Length - 1));
 		if (Mathf.Abs(GetComponent<Transform>().position.x - player_array[player_random].transform.position.x) > 10 || Mathf.Abs(GetComponent<Transform>().position.y - player_array[player_random].transform.position.y) > 10)
 		{ }
 		else
@@ -289,7 +289,7 @@ public class SpawnEnemyPhoton : MonoBehaviour
 
 	{
 		player_array = GameObject.FindGameObjectsWithTag("Player");
-		player_random = Mathf.RoundToInt(Random.Range(0f, player_array.Length - 1)); ;
+		player_random = Mathf.RoundToInt(Random.Range(0f, player_array.Length - 1));
 		if (Mathf.Abs(GetComponent<Transform>().position.x - player_array[player_random].transform.position.x) > 10 || Mathf.Abs(GetComponent<Transform>().position.y - player_array[player_random].transform.position.y) > 10)
 		{ }
 		else
